@@ -73,17 +73,18 @@ public static class Game
             + string.Join(" ", panels.Select(p => p.gameObject.name)) + $", saved level {PlayerPrefs.GetInt("level")}");
         if (SceneManager.GetActiveScene().buildIndex == 0)
         {
-            var open = Scene().Where(o => o.activeInHierarchy && o.GetComponent<levelKilit>() != null && o.GetComponent<Button>().interactable);
-            if (GameObject.Find("Leveller") != null) Console.WriteLine("  interactable levels: " + string.Join(" ", open.Select(o => o.name)));
+            GameObject leveller = GameObject.Find("Leveller");
+            var open = leveller == null ? "closed" : string.Join(" ", Tree(leveller).Where(o => o.GetComponent<levelKilit>()?.GetComponent<Button>().interactable == true).Select(o => o.name));
+            Console.WriteLine("  interactable levels: " + open);
             return;
         }
         GameObject karakter = GameObject.Find("Karakter");
         Animator animator = karakter.transform.Find("Karakter1").GetComponent<Animator>();
         Console.WriteLine($"  Karakter {karakter.transform.position} hareket {animator.GetBool("hareket")} "
             + $"kosmaBool {animator.GetBool("kosmaBool")} speedKarakter {animator.GetFloat("speedKarakter"):F2}");
-        foreach (GameObject guard in Scene().Where(o => o.GetComponent<fowScript>() != null || o.GetComponent<duranKarakterFow>() != null))
-            Console.WriteLine($"  {guard.name} {guard.transform.position} " + (guard.GetComponent<enemyPatrol>() is enemyPatrol patrol
-                ? $"goruldu {patrol.goruldu}" : $"isinFov {guard.GetComponent<duranKarakterFow>().isinFov}"));
+        GameObject bekci = GameObject.Find("Bekci"), nobetci = GameObject.Find("Nobetci");
+        Console.WriteLine($"  Bekci {bekci.transform.position} goruldu {bekci.GetComponent<enemyPatrol>().goruldu}");
+        Console.WriteLine($"  Nobetci {nobetci.transform.position} isinFov {nobetci.GetComponent<duranKarakterFow>().isinFov}");
         Console.WriteLine("  bulut " + (GameObject.Find("bulut")?.transform.position.ToString() ?? "gone") + ", under arka: "
             + string.Join(" ", Tree(GameObject.Find("arka")).Skip(1).Select(o => o.name + " " + o.transform.position)));
     }
@@ -92,8 +93,8 @@ public static class Game
     {
         var canvas = new GameObject("Canvas");
         var menu = canvas.AddComponent<anaMenuScript>();
-        GameObject anaMenu = Child("AnaMenu", canvas), leveller = Child("Leveller", canvas);
-        menu.panel = Child("AyarlarPanel", canvas);
+        GameObject anaMenu = Put("AnaMenu", canvas), leveller = Put("Leveller", canvas);
+        menu.panel = Put("AyarlarPanel", canvas);
         Set(menu, "anaMen", anaMenu);
         Set(menu, "level", leveller);
         AddButton("Oyna", anaMenu, menu.levelYukle);
@@ -110,7 +111,7 @@ public static class Game
         var canvas = new GameObject("Canvas");
         var panels = canvas.AddComponent<panelScript>();
         var menu = canvas.AddComponent<anaMenuScript>();
-        GameObject baslangic = Child("BaslangicPanel", canvas), olum = Child("OlumPanel", canvas), bitis = Child("BitisPanel", canvas);
+        GameObject baslangic = Put("BaslangicPanel", canvas), olum = Put("OlumPanel", canvas), bitis = Put("BitisPanel", canvas);
         Set(panels, "baslangicPanel", baslangic);
         Set(panels, "olumPanel", olum);
         Set(panels, "bitisPanel", bitis);
@@ -119,61 +120,54 @@ public static class Game
         AddButton("Sonraki", bitis, menu.nextlevel);
         AddButton("AnaMenu", bitis, menu.anaMenuYukle);
 
-        GameObject karakter = Put("Karakter", 0, 1.5f, 0);
+        GameObject karakter = Put("Karakter", null, 0, 1.5f, 0);
         karakter.tag = "karakter";
         karakter.AddComponent<SphereCollider>();
         karakter.AddComponent<Rigidbody>();
         Set(karakter.AddComponent<karakterKontrolScript>(), "speed", 300f);
         karakter.AddComponent<characterAnimator>();
         karakter.AddComponent<ayakSesi>();
-        Child("Karakter1", karakter).AddComponent<Animator>();
-        Put("hazine", 0, 0, 40);
+        Put("Karakter1", karakter).AddComponent<Animator>();
+        Put("hazine", null, 0, 0, 40);
 
-        GameObject bekci = Put("Bekci", 35, 1, 20);
+        GameObject bekci = Put("Bekci", null, 35, 1, 20);
         bekci.AddComponent<SphereCollider>();
         bekci.AddComponent<NavMeshAgent>();
         bekci.AddComponent<enemyPatrol>();
         var fow = bekci.AddComponent<fowScript>();
         fow.maxAngle = 45;
         fow.maxRadius = 15;
-        GameObject patrol = Child("patrol", bekci);
-        Put("Nokta1", 20, 1, 20).transform.parent = patrol.transform;
-        Put("Nokta2", 50, 1, 20).transform.parent = patrol.transform;
+        GameObject patrol = Put("patrol", bekci);
+        Put("Nokta1", patrol, 20, 1, 20);
+        Put("Nokta2", patrol, 50, 1, 20);
 
-        GameObject nobetci = Put("Nobetci", -20, 1, 20);
+        GameObject nobetci = Put("Nobetci", null, -20, 1, 20);
         nobetci.transform.rotation = Quaternion.LookRotation(Vector3.right);
         nobetci.AddComponent<SphereCollider>();
         var duran = nobetci.AddComponent<duranKarakterFow>();
         duran.maxAngle = 45;
         duran.maxRadius = 10;
 
-        GameObject arka = Put("arka", 0, 20, 100);
-        // A prefab is no scene object: it waits under a closed holder, so nothing finds or runs it.
-        GameObject prefabs = Put("prefabs", 0, 0, 0);
+        GameObject arka = Put("arka", null, 0, 20, 100);
+        // A prefab is no scene object: it waits under a closed holder that nothing finds or runs.
+        GameObject prefabs = Put("prefabs", null);
         prefabs.SetActive(false);
-        var bulutScript = Put("bulut", 10, 25, 100).AddComponent<bulut>();
-        bulutScript.bulutpre = Child("bulutpre", prefabs);
+        var bulutScript = Put("bulut", null, 10, 25, 100).AddComponent<bulut>();
+        bulutScript.bulutpre = Put("bulutpre", prefabs);
         bulutScript.arka = arka;
     }
 
-    static GameObject Put(string name, float x, float y, float z)
+    static GameObject Put(string name, GameObject parent, float x = 0, float y = 0, float z = 0)
     {
         var obj = new GameObject(name);
         obj.transform.position = new Vector3(x, y, z);
-        return obj;
-    }
-
-    static GameObject Child(string name, GameObject parent)
-    {
-        var obj = new GameObject(name);
-        obj.transform.position = parent.transform.position;
-        obj.transform.parent = parent.transform;
+        obj.transform.parent = parent?.transform;
         return obj;
     }
 
     static GameObject AddButton(string name, GameObject parent, Action onClick)
     {
-        GameObject obj = Child(name, parent);
+        GameObject obj = Put(name, parent);
         obj.AddComponent<Button>().onClick = onClick;
         return obj;
     }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -8,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts the example as a user does and types its commands.</summary>
+// Each test starts the example as a user does and types its commands.
 public class GameTests
 {
     readonly StringWriter output = new StringWriter();
@@ -154,12 +153,11 @@ public class GameTests
         Play();
         var agent = Bekci.GetComponent<UnityEngine.AI.NavMeshAgent>();
         int turns = 0;
-        float heading = agent.destination.x;
         for (int frame = 0; frame < 800; frame++)
         {
+            float heading = agent.destination.x;
             Type("wait 1");
             if (agent.destination.x != heading) turns++;
-            heading = agent.destination.x;
             Assert.InRange(Bekci.position.x, 29.5f, 40.5f);
         }
         Assert.True(turns >= 4);
