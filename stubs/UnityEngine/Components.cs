@@ -89,11 +89,11 @@ namespace UnityEngine.AI
         internal void Move()
         {
             if (target == null) return;
-            Vector3 way = target.Value - transform.position;
+            Vector3 way = target.Value - transform.position, ground = new Vector3(way.x, 0, way.z);
             float step = speed * Time.deltaTime;
             if (step <= 0) return;
             transform.position = way.magnitude <= step ? target.Value : transform.position + way.normalized * step;
-            if (new Vector3(way.x, 0, way.z).magnitude > 1e-3f) transform.rotation = Quaternion.LookRotation(new Vector3(way.x, 0, way.z));
+            if (ground.magnitude > 1e-3f) transform.rotation = Quaternion.LookRotation(ground);
         }
     }
 }
