@@ -81,12 +81,12 @@ public class duranKarakterFow : MonoBehaviour
     // Update is called once per frame
     void FixedUpdate()
     {
-        // This close-range flag is overwritten by the cone check below whenever the distance is
-        // within 60.
+        // This close-range flag stands within 6 units; the cone check below runs only beyond
+        // that.
         if(Vector3.Distance(player.position,transform.position)<=6f && isinFov==false){
             isinFov=true;
         }
-        if(Vector3.Distance(player.position,transform.position)<=60f){
+        if(Vector3.Distance(player.position,transform.position)<=60f && Vector3.Distance(player.position,transform.position)>6f){
             isinFov=inFOV(transform,player,maxAngle,maxRadius);
         }
 

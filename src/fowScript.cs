@@ -81,12 +81,12 @@ public class fowScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Later overwritten by the cone check when the distance is within 60, so this close-range
-        // detection has no lasting effect.
+        // Within 6 units the character is seen whatever the cone; the cone check runs only beyond
+        // that.
         if(Vector3.Distance(player.position,transform.position)<=6f && isinFov==false){
             isinFov=true;
         }
-        if(Vector3.Distance(player.position,transform.position)<=60f){
+        if(Vector3.Distance(player.position,transform.position)<=60f && Vector3.Distance(player.position,transform.position)>6f){
             isinFov=inFOV(transform,player,maxAngle,maxRadius);
         }
 

@@ -86,7 +86,7 @@ public class karakterKontrolScript : MonoBehaviour
         }
              else
         {                      
-            yurume=true;
+            yurume=false;
             anim.SetBool("kosmaBool",false);
             rb.velocity = new Vector3(0,0,0);
 

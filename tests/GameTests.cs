@@ -181,7 +181,7 @@ public class GameTests
         var duvar = new GameObject("duvar");
         duvar.AddComponent<SphereCollider>().radius = 2;
         duvar.transform.position = Bekci.position + Vector3.right * -4;
-        foreach (float place in new[] { 5f, -16f, -8f })
+        foreach (float place in new[] { 7f, -16f, -8f })
         {
             Karakter.position = Bekci.position + Vector3.right * place + new Vector3(0, 0.5f, 0);
             Type("wait 1");
