@@ -6,13 +6,13 @@ public class panelScript : MonoBehaviour
     [SerializeField]
     private GameObject baslangicPanel,olumPanel,bitisPanel;
     private bool olmeCalisti;
-    karakterKontrolScript hazine;
+    karakterKontrolScript karakter;
     /// <summary>
     /// The level starts paused behind the start panel until basla() sets timeScale back to 1.
     /// </summary>
     void Start()
     {
-        hazine=GameObject.Find("Karakter").GetComponent<karakterKontrolScript>();
+        karakter=GameObject.Find("Karakter").GetComponent<karakterKontrolScript>();
     baslangicPanel.SetActive(true);
      olumPanel.SetActive(false);
      bitisPanel.SetActive(false);
@@ -31,7 +31,7 @@ public class panelScript : MonoBehaviour
         }
         // hazineAlindi never goes back to false, so bitti() runs every frame after the treasure is
         // reached.
-        if(hazine.hazineAlindi)
+        if(karakter.hazineAlindi)
         {
             bitti();
             
