@@ -19,12 +19,8 @@ public class characterAnimator : MonoBehaviour
 
 
       private void FixedUpdate() {
-        float yuruma = kod.karakterSpeed;
-
-       
-
         // The 0.1 damp time eases the float toward its target instead of snapping, which smooths
         // blend transitions.
-        animator.SetFloat("speedKarakter",yuruma,locomationAnimationSmooth,Time.deltaTime);
+        animator.SetFloat("speedKarakter",kod.karakterSpeed,locomationAnimationSmooth,Time.deltaTime);
       }
 }
