@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class characterAnimator : MonoBehaviour
 {
-  const float locomationAnimationSmooth=0.1f;
+  const float locomotionAnimationSmooth=0.1f;
     Animator animator;
     karakterKontrolScript kod;
     // Start is called before the first frame update
@@ -21,6 +21,6 @@ public class characterAnimator : MonoBehaviour
       private void FixedUpdate() {
         // The 0.1 damp time eases the float toward its target instead of snapping, which smooths
         // blend transitions.
-        animator.SetFloat("speedKarakter",kod.karakterSpeed,locomationAnimationSmooth,Time.deltaTime);
+        animator.SetFloat("speedKarakter",kod.karakterSpeed,locomotionAnimationSmooth,Time.deltaTime);
       }
 }

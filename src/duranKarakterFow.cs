@@ -16,14 +16,14 @@ public class duranKarakterFow : MonoBehaviour
     }
 
     /// <summary>
-    /// A target counts as seen only if it is within maxRaidus, within maxAngle of forward on the
+    /// A target counts as seen only if it is within maxRadius, within maxAngle of forward on the
     /// horizontal plane, and the first raycast hit is tagged "karakter".
     /// </summary>
-    public static bool inFOV(Transform checkingObject,Transform target,float maxAngle,float maxRaidus){
+    public static bool inFOV(Transform checkingObject,Transform target,float maxAngle,float maxRadius){
         // The overlap buffer holds 10 colliders; if more are in range, the target may be left out
         // and go unseen.
         Collider[] overlaps =new Collider[10];
-        int count =Physics.OverlapSphereNonAlloc(checkingObject.position,maxRaidus,overlaps);
+        int count =Physics.OverlapSphereNonAlloc(checkingObject.position,maxRadius,overlaps);
 
         for (int i = 0; i < count; i++)
         {
@@ -43,7 +43,7 @@ public class duranKarakterFow : MonoBehaviour
                         RaycastHit hit;
 
                         // If anything else is hit first, the target is blocked and not seen.
-                        if(Physics.Raycast(ray,out hit,maxRaidus)){
+                        if(Physics.Raycast(ray,out hit,maxRadius)){
                             if(hit.transform.tag=="karakter"){
                                Debug.Log("gordu");
                                 return true;

@@ -44,9 +44,9 @@ public class fowScript : MonoBehaviour
     /// Same rules as the stationary guard: within radius, within maxAngle horizontally, and an
     /// unobstructed ray to a "karakter"-tagged collider.
     /// </summary>
-    public static bool inFOV(Transform checkingObject,Transform target,float maxAngle,float maxRaidus){
+    public static bool inFOV(Transform checkingObject,Transform target,float maxAngle,float maxRadius){
         Collider[] overlaps =new Collider[10];
-        int count =Physics.OverlapSphereNonAlloc(checkingObject.position,maxRaidus,overlaps);
+        int count =Physics.OverlapSphereNonAlloc(checkingObject.position,maxRadius,overlaps);
 
         for (int i = 0; i < count; i++)
         {
@@ -63,7 +63,7 @@ public class fowScript : MonoBehaviour
                         Ray ray=new Ray(new Vector3(checkingObject.position.x,checkingObject.position.y+.1f,checkingObject.position.z),new Vector3(target.position.x-checkingObject.position.x,(target.position.y+.1f)-checkingObject.position.y,target.position.z-checkingObject.position.z));
                         RaycastHit hit;
 
-                        if(Physics.Raycast(ray,out hit,maxRaidus)){
+                        if(Physics.Raycast(ray,out hit,maxRadius)){
                             if(hit.transform.tag=="karakter"){
                                 return true;
                            }
